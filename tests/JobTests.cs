@@ -51,6 +51,20 @@ public class JobTests : Play {
 	}
 
 	[Fact]
+	public void Scoreboard_shows_the_saved_name_and_the_last_match_score() {
+		Open("NameScene", "type Alex", "click Name Setter_Click");
+		Open("Football_Match", "kind Friendly", "wait 0.1", "hit GoalVisit", "wait 202");
+		Assert.Equal("MainMenu", Scene);
+
+		Run("click Menu ShowScoreBoard");
+		Assert.Equal("Alex", Get<Text>("player_Name").text);
+		Assert.Equal("1", Get<Text>("player_High_Score").text);
+		Assert.Equal("0", Get<Text>("opponent_High_Score").text);
+		Run("click Menu HideScoreBoard");
+		Assert.False(Shown("Score_Board"));
+	}
+
+	[Fact]
 	public void Rate_and_privacy_open_their_pages_and_escape_quits() {
 		Open("MainMenu", "wait 0.1");
 		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.example.football", Printed("click Menu Rate_Us"));
