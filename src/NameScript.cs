@@ -30,8 +30,9 @@ public class NameScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A whitespace-only name counts as non-empty and can still be saved.
-        if (input.GetComponent<InputField>().text == string.Empty)
+        // A whitespace-only name counts as non-empty and can still be saved. Once Set has locked the
+        // field, the button stays hidden.
+        if (input.GetComponent<InputField>().text == string.Empty || !input.GetComponent<InputField>().interactable)
         {
             Setter_Btn.SetActive(false);
         }

@@ -30,6 +30,7 @@ public class JobTests : Play {
 		Assert.Equal("Alex", Get<Text>("Player_Name").text);
 		Assert.Equal("Alex", Get<InputField>("InputField").text);
 		Run("wait 1.8");
+		Assert.False(Shown("Setter_Btn"));
 		Assert.Equal("NameScene", Scene);
 		Run("wait 0.3");
 		Assert.Equal("MainMenu", Scene);
