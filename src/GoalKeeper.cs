@@ -19,8 +19,8 @@ public class GoalKeeper : MonoBehaviour {
 	[HideInInspector]
 	public GoalKeeper_State state = GoalKeeper_State.RESTING;
 
-	public float speed = 4f;
-	public float throwSpeed = 15f;
+	private float speed = 4f;
+	private float throwSpeed = 15f;
 
 	// Use this for initialization
 	void Start () {
