@@ -86,13 +86,23 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void Buying_medium_spends_250_cash_and_unlocks_its_button() {
+	public void A_locked_mode_is_bought_with_250_cash_and_then_starts_unlocked() {
+		Open("Mode", "wait 0.1");
+		Assert.Contains("Medium_Mode_Btn is not interactable", Printed("click Mode Medium"));
+		Assert.Equal(0, GameManager.Instance.Mode);
+
 		EarnCash(3);
 		Open("Mode", "click Mode Purchase_Medium");
 		Assert.Equal(50, Cash);
 		Assert.Equal("50", Get<Text>("Cash_Text").text);
 		Assert.True(Get<Button>("Medium_Mode_Btn").interactable);
 		Assert.False(Shown("Med_Lock"));
+
+		Open("Mode", "wait 0.1");
+		Assert.True(Get<Button>("Medium_Mode_Btn").interactable);
+		Assert.False(Shown("Med_Lock"));
+		Run("click Mode Medium");
+		Assert.Equal(2, GameManager.Instance.Mode);
 	}
 
 	[Fact]

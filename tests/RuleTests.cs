@@ -17,21 +17,6 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
-	public void A_locked_mode_cannot_be_picked_and_a_bought_one_starts_unlocked() {
-		Open("Mode", "wait 0.1");
-		Assert.Contains("Medium_Mode_Btn is not interactable", Printed("click Mode Medium"));
-		Assert.Equal(0, GameManager.Instance.Mode);
-
-		EarnCash(3);
-		Open("Mode", "click Mode Purchase_Medium");
-		Open("Mode", "wait 0.1");
-		Assert.True(Get<Button>("Medium_Mode_Btn").interactable);
-		Assert.False(Shown("Med_Lock"));
-		Run("click Mode Medium");
-		Assert.Equal(2, GameManager.Instance.Mode);
-	}
-
-	[Fact]
 	public void In_a_friendly_a_side_steps_past_the_other_sides_team() {
 		Open("SelectTeam", "kind Friendly", "click LocalShield Up");
 		Assert.Equal("Germany", PlayerPrefs.GetString("Local"));
