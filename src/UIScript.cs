@@ -59,7 +59,8 @@ public class UIScript : MonoBehaviour {
         Player_Score1.text = coreGame.score_local.ToString();
         Opponent_Score1.text = coreGame.score_visiting.ToString();
 
-        Invoke("Pause", 0.01f);
+        // Called at once: an Invoke waits in scaled time, which the pause has stopped.
+        Pause();
 
 
     }
