@@ -253,7 +253,7 @@ public class CoreGame : Photon.MonoBehaviour {
 			}
 
 			// Only the master client spawns the networked ball; the other client looks up the copy
-			// sent by the master, which may not exist yet in this frame.
+			// sent by the master, which may not exist yet in this frame, so Update looks again.
 			if (PhotonNetwork.isMasterClient) {
 				GameObject ballP = PhotonNetwork.Instantiate("Ball_Online", new Vector3(-2, 4, 1), Quaternion.identity, 0);	// INSTANCIO OBJETO PELOTA
 				this.Ball = ballP.GetComponent<Ball>();
@@ -319,6 +319,11 @@ public class CoreGame : Photon.MonoBehaviour {
 
 	// Update is called once per frame
 	void Update() {
+		// Online, the other client's ball arrives from the master after Start, which left Ball null
+		// or on the offline ball that Start destroyed.
+		if (!this.Ball)
+			this.Ball = FindObjectOfType(typeof(Ball)) as Ball;
+
 		// State steps run only after timeToChangeState drops below zero; Goal sets it to 0 so the
 		// next frame handles the goal at once.
 		timeToChangeState -= Time.deltaTime;
