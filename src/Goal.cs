@@ -19,8 +19,8 @@ public class Goal : MonoBehaviour {
 		if (goalKeeper)
 			goalKeeper.GetComponent<GoalKeeper>().goal = this;
 
-		// Looks up the ball at start. In online matches this may find a copy other than the one
-		// spawned later.
+		// Looks up the ball at start. In online matches the ball is spawned later, so OnTriggerEnter
+		// takes the ball that enters.
 		Ball = (Ball)FindObjectOfType(typeof(Ball));
 	}
 	
@@ -29,6 +29,7 @@ public class Goal : MonoBehaviour {
 
 	void OnTriggerEnter (Collider other) {
 		if (other.gameObject.tag == "Ball") {
+			this.Ball = other.gameObject.GetComponent<Ball>();
 
 			Vector3 velocityBall = other.gameObject.GetComponent<Rigidbody>().velocity;
 			velocityBall = transform.InverseTransformDirection(velocityBall);
@@ -41,7 +42,7 @@ public class Goal : MonoBehaviour {
 				// Online, the goal's own tag decides who scores, and the new score is sent through
 				// the ball.
 				if (PhotonNetwork.connected) {
-					if (this.gameObject.tag == "GoalLocal") {
+					if (this.gameObject.tag == "GoalLocal" && this.ingame.GetState() != CoreGame.InGameState.GOAL) {
 						this.ingame.score_visiting++;
 
 						this.ingame.scoredbylocal = false;
@@ -49,7 +50,7 @@ public class Goal : MonoBehaviour {
 						this.GetComponent<AudioSource>().Play();
 
 						this.Ball.SetScorer(this.ingame.score_local, this.ingame.score_visiting);
-					} else if (this.gameObject.tag == "GoalVisit") {
+					} else if (this.gameObject.tag == "GoalVisit" && this.ingame.GetState() != CoreGame.InGameState.GOAL) {
 						this.ingame.score_local++;
 
 						this.ingame.scoredbylocal = true;

@@ -39,9 +39,9 @@ public class RuleTests : Play {
 	}
 
 	[Fact]
-	public void Online_the_goals_tag_decides_who_scores_and_the_ball_restarts_on_the_conceding_side() {
+	public void Online_the_goals_tag_decides_who_scores_once_and_the_ball_restarts_on_the_conceding_side() {
 		Run("kind Online", "online");
-		Open("Football_Match", "wait 0.1", "hit GoalVisit", "wait 0.1");
+		Open("Football_Match", "wait 0.1", "hit GoalVisit", "hit GoalVisit", "wait 0.1");
 		Assert.Equal(1, Game.score_local);
 		Assert.Equal(CoreGame.InGameState.GOAL, Game.GetState());
 		Assert.Equal(0, Cash);
