@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Match controller for the pitch: sets difficulty and kits at load, spawns networked players in

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Keeps the sound buttons and listener volume in step with GameManager.Instance.Sounds, which is 1
