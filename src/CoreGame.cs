@@ -506,7 +506,7 @@ public class CoreGame : Photon.MonoBehaviour {
 	/// Returns the nearest selectable player to the ball, or null if none is closer than 1000. The
 	/// distance is taken in the ball's local space, so the ball's scale changes the result.
 	/// </summary>
-	private GameObject SearchPlayerNearBall(System.Collections.Generic.List<GameObject> arrayPlayers) {
+	private GameObject SearchPlayerNearBall(List<GameObject> arrayPlayers) {
 		GameObject targetplayer = null;
 		float distToPlayer = 1000f;
 		
@@ -528,7 +528,7 @@ public class CoreGame : Photon.MonoBehaviour {
 	/// Places every player of the given type at a random point in the corner area's bounds, keeping
 	/// each player's current height.
 	/// </summary>
-	private void PutPlayersInCornerArea(System.Collections.Generic.List<GameObject> arrayPlayers, Player.TypePlayer type) {
+	private void PutPlayersInCornerArea(List<GameObject> arrayPlayers, Player.TypePlayer type) {
 		
 		foreach (GameObject player in arrayPlayers) {
 
@@ -575,8 +575,7 @@ public class CoreGame : Photon.MonoBehaviour {
 			i++;
 		}
 		
-		Texture number_player = new Texture();
-		number_player = Resources.Load("Textures/Numbers/" + number) as Texture2D;
+		Texture number_player = Resources.Load("Textures/Numbers/" + number) as Texture2D;
 
 		Material[] local_team_ = _player.GetComponentInChildren<SkinnedMeshRenderer>().materials;
 		i = 0;
@@ -719,8 +718,7 @@ public class CoreGame : Photon.MonoBehaviour {
 		
 		if (i != 0) {
 
-			Texture number_player = new Texture();
-			number_player = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
+			Texture number_player = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
 
 			Material[] local_team_ = playersLocal[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
 			int j = 0;
@@ -753,8 +751,7 @@ public class CoreGame : Photon.MonoBehaviour {
 
 		if (i != 0) {
 
-			Texture number_player = new Texture();
-			number_player = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
+			Texture number_player = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
 
 			Material[] visit_team_ = playersVisit[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
 			int j = 0;

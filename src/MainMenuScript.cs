@@ -71,7 +71,7 @@ public class MainMenuScript : MonoBehaviour {
     {
         Score_Board.SetActive(true);
         // If the keys have never been saved, PlayerPrefs returns an empty name and 0 scores.
-        player_Name.text = PlayerPrefs.GetString("PlayerName").ToString();
+        player_Name.text = PlayerPrefs.GetString("PlayerName");
         player_High_Score.text = PlayerPrefs.GetInt("ScoreLocal").ToString();
         opponent_High_Score.text = PlayerPrefs.GetInt("ScoreVisit").ToString();
     }

@@ -32,7 +32,7 @@ public class NameScript : MonoBehaviour
     {
         // A whitespace-only name counts as non-empty and can still be saved. Once Set has locked the
         // field, the button stays hidden.
-        if (input.GetComponent<InputField>().text == string.Empty || !input.GetComponent<InputField>().interactable)
+        if (input.text == string.Empty || !input.interactable)
         {
             Setter_Btn.SetActive(false);
         }
@@ -45,15 +45,15 @@ public class NameScript : MonoBehaviour
 
     public void Setter_Click()
     {
-        PlayerPrefs.SetString("PlayerName", input.GetComponent<InputField>().text.ToString());
-        Player_Name.text = PlayerPrefs.GetString("PlayerName").ToString();
+        PlayerPrefs.SetString("PlayerName", input.text);
+        Player_Name.text = PlayerPrefs.GetString("PlayerName");
         // SplashScript reads this flag to skip this scene on later launches.
         PlayerPrefs.SetInt("Name", 1);
 
         Setter_Btn.SetActive(false);
         // Input and button are locked so the name can't be changed during the 2 s delay before the
         // menu loads.
-        input.GetComponent<InputField>().interactable = false;
+        input.interactable = false;
 
         Invoke("loading", 2);
     }

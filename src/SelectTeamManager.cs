@@ -129,7 +129,7 @@ public class SelectTeamManager : MonoBehaviour {
 			
 			// Channels in the file run 0–255 and Unity wants 0–1: red 255 gives 1.0, 128 about
 			// 0.502.
-			colorsTeam[i] = new Color( (red) / 255f, (green ) / 255f, (blue) / 255f);
+			colorsTeam[i] = new Color(red / 255f, green / 255f, blue / 255f);
 			
 			i++;
 		}
@@ -174,7 +174,7 @@ public class SelectTeamManager : MonoBehaviour {
 			float blue = float.Parse(xmlColr.Attributes["blue"].Value);
 			
 			
-			colorsTeam[i] = new Color( (red) / 255f, (green ) / 255f, (blue) / 255f);
+			colorsTeam[i] = new Color(red / 255f, green / 255f, blue / 255f);
 			
 			i++;
 		}
@@ -217,7 +217,7 @@ public class SelectTeamManager : MonoBehaviour {
 			float blue = float.Parse(xmlColr.Attributes["blue"].Value);
 			
 			
-			colorsTeam[i] = new Color( (red) / 255f, (green ) / 255f, (blue) / 255f);
+			colorsTeam[i] = new Color(red / 255f, green / 255f, blue / 255f);
 			
 			i++;
 		}
