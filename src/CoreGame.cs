@@ -577,15 +577,15 @@ public class CoreGame : Photon.MonoBehaviour {
 		
 		Texture number_player = Resources.Load("Textures/Numbers/" + number) as Texture2D;
 
-		Material[] local_team_ = _player.GetComponentInChildren<SkinnedMeshRenderer>().materials;
+		Material[] materials = _player.GetComponentInChildren<SkinnedMeshRenderer>().materials;
 		i = 0;
-		foreach (Material local_material in local_team_) {
+		foreach (Material material in materials) {
 			
-			local_material.SetColor("_Color", colors[i]);
+			material.SetColor("_Color", colors[i]);
 			
-			local_material.SetColor("_UnlitColor", colors[i]);
+			material.SetColor("_UnlitColor", colors[i]);
 
-			local_material.SetTexture("_DetailMaskTex", number_player);
+			material.SetTexture("_DetailMaskTex", number_player);
 			
 			i++;
 		}
@@ -610,7 +610,7 @@ public class CoreGame : Photon.MonoBehaviour {
 		xmlDoc.XmlResolver = null;
 		xmlDoc.Load(new StringReader(xmlFile.text));
 		
-		XmlNodeList levelsList = xmlDoc.ChildNodes[1].SelectSingleNode("players").ChildNodes;
+		XmlNodeList playersList = xmlDoc.ChildNodes[1].SelectSingleNode("players").ChildNodes;
 
 		int i = 0;
 		XmlNodeList colorsMain = xmlDoc.ChildNodes[1].SelectSingleNode("colors").ChildNodes;
@@ -625,12 +625,12 @@ public class CoreGame : Photon.MonoBehaviour {
 		}
 		
 		i = 0;
-		foreach (XmlNode levelInfo in levelsList) {
+		foreach (XmlNode playerInfo in playersList) {
 			
-			string name = levelInfo.Attributes["name"].Value;
-			string skin = levelInfo.Attributes["skin"].Value;
-			float speed = float.Parse(levelInfo.Attributes["speed"].Value);
-			string type = levelInfo.Attributes["type"].Value;
+			string name = playerInfo.Attributes["name"].Value;
+			string skin = playerInfo.Attributes["skin"].Value;
+			float speed = float.Parse(playerInfo.Attributes["speed"].Value);
+			string type = playerInfo.Attributes["type"].Value;
 			
 			GameObject player = null;
 			
@@ -654,7 +654,7 @@ public class CoreGame : Photon.MonoBehaviour {
 		xmlDoc.XmlResolver = null;
 		xmlDoc.Load(new StringReader(xmlFile.text));
 		
-		levelsList = xmlDoc.ChildNodes[1].SelectSingleNode("players").ChildNodes;
+		playersList = xmlDoc.ChildNodes[1].SelectSingleNode("players").ChildNodes;
 
 		i = 0;
 		colorsMain = xmlDoc.ChildNodes[1].SelectSingleNode("colors").ChildNodes;
@@ -669,12 +669,12 @@ public class CoreGame : Photon.MonoBehaviour {
 		}
 		
 		i = 0;
-		foreach (XmlNode levelInfo in levelsList) {
+		foreach (XmlNode playerInfo in playersList) {
 			
-			string name = levelInfo.Attributes["name"].Value;
-			string skin = levelInfo.Attributes["skin"].Value;
-			float speed = float.Parse(levelInfo.Attributes["speed"].Value);
-			string type = levelInfo.Attributes["type"].Value;
+			string name = playerInfo.Attributes["name"].Value;
+			string skin = playerInfo.Attributes["skin"].Value;
+			float speed = float.Parse(playerInfo.Attributes["speed"].Value);
+			string type = playerInfo.Attributes["type"].Value;
 			
 			GameObject player = null;
 			
@@ -720,9 +720,9 @@ public class CoreGame : Photon.MonoBehaviour {
 
 			Texture number_player = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
 
-			Material[] local_team_ = playersLocal[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
+			Material[] local_materials = playersLocal[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
 			int j = 0;
-			foreach (Material local_material in local_team_) {
+			foreach (Material local_material in local_materials) {
 				
 				local_material.SetColor("_Color", colorsTeamLocal[j]);
 				
@@ -753,15 +753,15 @@ public class CoreGame : Photon.MonoBehaviour {
 
 			Texture number_player = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
 
-			Material[] visit_team_ = playersVisit[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
+			Material[] visit_materials = playersVisit[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
 			int j = 0;
-			foreach (Material local_material in visit_team_) {
+			foreach (Material visit_material in visit_materials) {
 
-				local_material.SetColor("_Color", colorsTeamVisit[j]);
+				visit_material.SetColor("_Color", colorsTeamVisit[j]);
 				
-				local_material.SetColor("_UnlitColor", colorsTeamVisit[j]);
+				visit_material.SetColor("_UnlitColor", colorsTeamVisit[j]);
 				
-				local_material.SetTexture("_DetailMaskTex", number_player);
+				visit_material.SetTexture("_DetailMaskTex", number_player);
 				
 				j++;
 			}

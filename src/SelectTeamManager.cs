@@ -101,9 +101,9 @@ public class SelectTeamManager : MonoBehaviour {
 		}
 	}
 	
-	void SetTeamColors(string _localTeam, SkinnedMeshRenderer meshRenderer)
+	void SetTeamColors(string _team, SkinnedMeshRenderer meshRenderer)
 	{
-		var text = Resources.Load("Teams/" + _localTeam) as TextAsset;
+		var text = Resources.Load("Teams/" + _team) as TextAsset;
 
 		XmlDocument xmlDoc = new XmlDocument();
 		// Stops the loader fetching DTDs or entities the file refers to.
@@ -151,9 +151,9 @@ public class SelectTeamManager : MonoBehaviour {
 		}
 	}
 	
-	void SetTeamColors2(string _localTeam, SkinnedMeshRenderer meshRenderer)
+	void SetTeamColors2(string _team, SkinnedMeshRenderer meshRenderer)
 	{
-		var text = Resources.Load("Teams/" + _localTeam) as TextAsset;
+		var text = Resources.Load("Teams/" + _team) as TextAsset;
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;
@@ -194,9 +194,9 @@ public class SelectTeamManager : MonoBehaviour {
 		}
 	}
 	
-	void SetTeamColors3(string _localTeam, SkinnedMeshRenderer meshRenderer)
+	void SetTeamColors3(string _team, SkinnedMeshRenderer meshRenderer)
 	{
-		var text = Resources.Load("Teams/" + _localTeam) as TextAsset;
+		var text = Resources.Load("Teams/" + _team) as TextAsset;
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		xmlDoc.XmlResolver = null;

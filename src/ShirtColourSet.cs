@@ -10,16 +10,16 @@ public class ShirtColourSet : MonoBehaviour {
     public GameObject Canvas_Button;
     public Sprite I_Argentina, I_Brazil, I_Spain, I_England, I_Italy, I_Germany, I_France, I_EEUU;
 
-    private Renderer rand;
+    private Renderer shirtRenderer;
 
     public Material Argentina, Brazil, Spain, England, Italy, Germany, France, EEUU;
 
 
     // Use this for initialization
     void Start () {
-        // The renderer is cached once. Start always runs before the first Update, so rand is set
-        // before it is used.
-        rand = this.gameObject.GetComponent<Renderer>();
+        // The renderer is cached once. Start always runs before the first Update, so shirtRenderer is
+        // set before it is used.
+        shirtRenderer = this.gameObject.GetComponent<Renderer>();
     }
 	
 	// Update is called once per frame
@@ -27,42 +27,42 @@ public class ShirtColourSet : MonoBehaviour {
 
         if(Canvas_Button.GetComponent<Image>().sprite == I_Argentina)
         {
-            rand.material = Argentina;
+            shirtRenderer.material = Argentina;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_Brazil)
         {
-            rand.material = Brazil;
+            shirtRenderer.material = Brazil;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_Spain)
         {
-            rand.material = Spain;
+            shirtRenderer.material = Spain;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_England)
         {
-            rand.material = England;
+            shirtRenderer.material = England;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_Italy)
         {
-            rand.material = Italy;
+            shirtRenderer.material = Italy;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_Germany)
         {
-            rand.material = Germany;
+            shirtRenderer.material = Germany;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_France)
         {
-            rand.material = France;
+            shirtRenderer.material = France;
         }
 
         else if (Canvas_Button.GetComponent<Image>().sprite == I_EEUU)
         {
-            rand.material = EEUU;
+            shirtRenderer.material = EEUU;
         }
 
     }
