@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of ../shared/jobs.md, in its order.</summary>
+/// <summary>One test for each thing the game does, in the order a player meets them.</summary>
 public class JobTests : Play {
 
 	[Fact]
